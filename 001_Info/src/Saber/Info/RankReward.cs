@@ -20,11 +20,19 @@ namespace Saber.Info{
 		}
 
 		public void save(){
-
+			file.WriteFile(key, JsonMapper.ToJson(this));
 		}
 
 		public void load(){
-
+			string text = file.ReadFile(key);
+			if (text == null){
+				return;
+			}
+			RankReward saved = JsonMapper.ToObject<RankReward>(text);
+			rank_name = saved.rank_name;
+			rank_coin_rewards = saved.rank_coin_rewards;
+			rank_gold_rewards = saved.rank_gold_rewards;
+			battle_coin_reward = saved.battle_coin_reward;
 		}
 	}
 }

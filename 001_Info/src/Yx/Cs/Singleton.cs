@@ -1,0 +1,21 @@
+namespace Yx.Cs
+{
+    /// <summary>
+    /// One T for the whole game, made the first time it is asked for.
+    /// </summary>
+    public class Singleton<T> where T : class, new()
+    {
+        private static T instance;
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new T();
+                }
+                return instance;
+            }
+        }
+    }
+}
