@@ -8,6 +8,7 @@ using Saber.Constant;
 using Saber.Info;
 using Yx;
 using yX.UI;
+using Common;
 public class MainButton : UIButtonListenner
 {
     private List<MainUIStatus> stack;
@@ -380,11 +381,16 @@ public class MainButton : UIButtonListenner
     }
     void onPress(GameObject t, bool isPressed)
     {
-
+        // A press stops the drift.
+        if (isPressed)
+        {
+            velocity = Vector3.zero;
+        }
     }
     void onDrag(GameObject t, Vector2 p)
     {
-        
+        // The vertical part of a drag turns the pitch (velocity.x), the horizontal part the yaw.
+        velocity += new Vector3(p.y, p.x, 0);
     }
     public void on(GameObject g)
     {
@@ -759,9 +765,8 @@ public class MainButton : UIButtonListenner
         // opens instead.
         if (stack.Count != 0)
         {
-            // last still refers to the screen before the current one here. It is checked before
-            // being overwritten on the next line.
-            if (last == MainUIStatus.Upgrade)
+            // Leaving the upgrade screen moves the camera back out of the upgrade view.
+            if (now == MainUIStatus.Upgrade)
             {
                 cm2.move();
             }
@@ -1857,7 +1862,7 @@ public class MainButton : UIButtonListenner
         #endregion
         if (now == MainUIStatus.AloneEnd)
         {
-            if (button.name.Equals("battl\u0001e_button"))
+            if (button.name.Equals("battle_button"))
             {
                 alone_panel.GetComponent<NGUIAlonePanel>().nextBattle();
                 return true;
