@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -165,7 +166,9 @@ public class Host
 
     void Build()
     {
-        // Blank placeholders for the missing art: the ship models, with their two camera points, and the sounds.
+        // The game's data files, then blank placeholders for the missing art: the ship models, with their two camera points, and the sounds.
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources")))
+            Resources.assets[Path.GetFileNameWithoutExtension(file)] = new TextAsset(File.ReadAllText(file));
         for (int i = 1; i <= 16; i++)
         {
             GameObject model = new GameObject("Ship_Show/" + i);

@@ -2,7 +2,6 @@
 // scene's code calls, and the frame loop (Engine) that the host and the tests drive in place of the editor.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -319,13 +318,11 @@ namespace UnityEngine
         /// <summary>The assets that the host registered, by path.</summary>
         public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        /// <summary>A registered asset, else the JSON file of that path in the Resources folder beside the program.</summary>
         public static Object Load(string path)
         {
             Object asset;
-            if (assets.TryGetValue(path, out asset)) return asset;
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
-            return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) : null;
+            assets.TryGetValue(path, out asset);
+            return asset;
         }
     }
 
