@@ -45,16 +45,19 @@ public class ShipListTests
     }
 
     [Fact]
-    public void AShipBoughtAwayFromTheMainPageShowsWhenThePageOpens()
+    public void AShipBoughtAwayFromTheMainPageFadesInWhenThePageOpens()
     {
         using (Menu m = Menu.Started())
         {
             m.Click("main_shop_button");
             m.Run("fire add_ship ship_bb_01");
             GameObject button = m.menu.ship_list_all.transform.GetChild(1).gameObject;
+            UIPanel panel = m.menu.ship_list_all.transform.parent.GetComponent<UIPanel>();
             Assert.False(button.active);
-            m.Run("frames 6", "escape");
+            Assert.Equal(0, panel.alpha);
+            m.Run("frames 6", "escape", "frames 10");
             Assert.True(button.active);
+            Assert.Equal(1, panel.alpha);
         }
     }
 
