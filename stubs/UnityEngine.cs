@@ -213,7 +213,7 @@ namespace UnityEngine
         /// <summary>Calls Awake once on each behaviour of each active object.</summary>
         public static void Awake()
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (b.woken) continue;
                 b.woken = true;
@@ -226,8 +226,8 @@ namespace UnityEngine
         {
             Time.deltaTime = 0.02f;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Behaviours()) if (b.enabled && !b.destroyed && b.gameObject.active) Call(b, "Update");
-            foreach (MonoBehaviour b in Behaviours()) if (b.enabled && !b.destroyed && b.gameObject.active) Call(b, "LateUpdate");
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) if (b.enabled && !b.destroyed && b.gameObject.active) Call(b, "Update");
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) if (b.enabled && !b.destroyed && b.gameObject.active) Call(b, "LateUpdate");
             Object.DestroyPending();
             Input.keysDown.Clear();
         }
@@ -237,14 +237,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in GameObject.all.ToArray()) Object.Destroy(go);
             Object.DestroyPending();
-        }
-
-        static List<MonoBehaviour> Behaviours()
-        {
-            List<MonoBehaviour> found = new List<MonoBehaviour>();
-            foreach (GameObject go in GameObject.all.ToArray())
-                if (go.active) foreach (Component c in go.components) if (c is MonoBehaviour) found.Add((MonoBehaviour)c);
-            return found;
         }
 
         /// <summary>Calls the method so named, public or not, declared by the target's class or a base.</summary>
