@@ -54,6 +54,10 @@ public class ScreenTests
             Assert.True(m.menu.cm2.upgrade_view);
             Assert.False(m.env.upgrade);
             Assert.Equal("0", FileUtils.getInstance().ReadFile("upgrade"));
+            m.Click("main_money_1");
+            m.Run("frames 6", "escape");
+            Assert.Equal(MainUIStatus.Upgrade, m.menu.now);
+            Assert.True(m.menu.cm2.upgrade_view);
             m.Run("frames 6", "escape");
             Assert.Equal(MainUIStatus.MainPage, m.menu.now);
             Assert.False(m.menu.cm2.upgrade_view);

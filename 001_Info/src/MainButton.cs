@@ -945,7 +945,12 @@ public class MainButton : UIButtonListenner
                 {
                     environment.UpgradeFirst();
                 }
-                cm2.move();
+                // Coming back from a screen opened over the upgrade page, the camera is still in the
+                // upgrade view.
+                if (!cm2.upgrade_view)
+                {
+                    cm2.move();
+                }
                 on(upgrade_panel);
                 CloseOther();
                 break;
