@@ -1140,7 +1140,7 @@ public class MainButton : UIButtonListenner
                 List<string> list = new List<string>(names.Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries));
                 // This goes through the event bus to refresh(), the same path used for server
                 // updates.
-                KBEngine.Event.fireOut("refreshShipList", list as List<string>);
+                KBEngine.Event.fireOut("refreshShipList", list);
             }
         on(resource.gameObject);
     }
@@ -1731,9 +1731,8 @@ public class MainButton : UIButtonListenner
             {
                 // The network is checked before the level cap and the price, so offline players
                 // see the connection message first.
-                int now_level = 0;
                 ShipInfo s = environment.getShip();
-                now_level = s.ship_level[environment.ChosedSystem];
+                int now_level = s.ship_level[environment.ChosedSystem];
                 //check net
                 if (KBEngineApp.app.player() == null || !KBEngineApp.app.isConnect())
                 {
