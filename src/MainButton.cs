@@ -1377,12 +1377,12 @@ public class MainButton : UIButtonListenner
             {
                 velocity.y = -90;
             }
-            Vector3 videoff = Vector3.zero;
+            Vector3 turn = Vector3.zero;
             // velocity.x drives pitch and velocity.y drives yaw. They are clamped to ±10 and ±15
             // and then doubled, so the camera turns at most 20°/s in pitch and 30°/s in yaw.
-            videoff.y = Mathf.Clamp(velocity.x, -10f, 10f);
-            videoff.x = Mathf.Clamp(velocity.y, -15f, 15f);
-            Vector3 e = cm.eulerAngles + new Vector3(-videoff.y * 2f, videoff.x * 2f, 0) * Time.deltaTime;
+            turn.y = Mathf.Clamp(velocity.x, -10f, 10f);
+            turn.x = Mathf.Clamp(velocity.y, -15f, 15f);
+            Vector3 e = cm.eulerAngles + new Vector3(-turn.y * 2f, turn.x * 2f, 0) * Time.deltaTime;
             // eulerAngles reports 0–360, so a pitch like 350 is unwrapped to −10 before being
             // clamped to the range −8 to 50.
             while (e.x > 90)
